@@ -1,0 +1,35 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Plays the player 4 neon animation for one second, on about one frame in every ten thousand.
+/// </summary>
+public class PL4 : MonoBehaviour
+{
+    private Animator anim;
+    private int PL1Anim;
+    // Start is called before the first frame update
+    void Start()
+    {
+        anim = GetComponent<Animator>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // The upper bound is excluded, so the chance of matching 1 is one in 10000 per frame.
+        PL1Anim = Random.Range(0, 10000);
+        if (PL1Anim == 1)
+        {
+            StartCoroutine(PL4Anim());
+        }
+    }
+
+    private IEnumerator PL4Anim()
+    {
+        anim.SetBool("NeonPL4", true);
+        yield return new WaitForSeconds(1);
+        anim.SetBool("NeonPL4", false);
+    }
+}
