@@ -312,14 +312,14 @@ public class Click : MonoBehaviour
                                     if (Player4.layer == 7)
                                     {
                                         Turns.sprite = turn[0];
-                                        Players.sprite = player[1];
+                                        Players.sprite = player[0];
                                         click.turn = 4;
                                         turnchekker = true;
                                     }
                                     else
                                     {
-                                        Turns.sprite = turn[1];
-                                        Players.sprite = player[3];
+                                        Turns.sprite = turn[TurnController.MaxPlayer == 3 ? 0 : 1];
+                                        Players.sprite = player[TurnController.MaxPlayer == 3 ? 0 : 3];
                                         click.turn++;
                                         turnchekker = true;
                                     }
@@ -373,11 +373,9 @@ public class Click : MonoBehaviour
                                 if (Player1.layer == 7)
                                 {
                                     Turns.sprite = turn[0];
-                                    Players.sprite = player[2];
-                                    // In a three-player game with player 1 out, the attack phase
-                                    // starts directly at player 2.
-                                    click.turn = 0;
-                                    click.attack = 1;
+                                    Players.sprite = player[1];
+                                    // In a three-player game with player 1 out, TurnCounter starts
+                                    // the attack phase at player 2.
                                     turnchekker = true;
                                 }
                                 else
@@ -553,7 +551,7 @@ public class Click : MonoBehaviour
                         click.attack++;
                         if (Player3.layer == 7)
                         {
-                            if (Player4.layer == 7)
+                            if (Player4.layer == 7 || TurnController.MaxPlayer == 3)
                             {
                                 Turns.sprite = turn[1];
                                 Players.sprite = player[0];
@@ -587,7 +585,7 @@ public class Click : MonoBehaviour
                             Players.sprite = player[1];
                             AttackC2 = clickedGameObject.transform.position;
                             click.attack = 0;
-                            click.turn = 1;
+                            click.turn = 2;
                         }
                         else
                         {
@@ -616,8 +614,8 @@ public class Click : MonoBehaviour
                             }
                             else
                             {
-                                Turns.sprite = turn[0];
-                                Players.sprite = player[1];
+                                Turns.sprite = turn[1];
+                                Players.sprite = player[0];
                                 click.attack = 0;
                                 click.turn = 1;
                             }
