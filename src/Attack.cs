@@ -42,7 +42,10 @@ public class Attack : MonoBehaviour
         if (collision.gameObject.tag == "AttackTile")
         {
             audioSource.PlayOneShot(attack);
-            Hp--;
+            if (Hp > 0)
+            {
+                Hp--;
+            }
             // NUM must hold a sprite for every Hp value from the starting 5 down to 0.
             PLHP.sprite = NUM[Hp];
             if (Hp <= 0)

@@ -128,7 +128,7 @@ public class Click : MonoBehaviour
     }
 
     //攻撃の初期化を開始します。
-    private void StartAttack()
+    public void StartAttack()
     {
         AttackA1 = new Vector2(-1, -1);
         AttackA2 = new Vector2(-1, -1);

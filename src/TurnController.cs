@@ -109,14 +109,13 @@ public class TurnController : MonoBehaviour
                         AttackTime();
                         turn = 0;
                         attack = 1;//攻撃は飛ばさない
+                        raund = raund + 1; //ラウンドを増やす
                         click.turnchekker = false; //進んだ後判定消す
 
-                        // Layer 7 on Player1 causes attack to skip from 1 to 2. The round counter
-                        // only goes up on that branch.
+                        // Layer 7 on Player1 causes attack to skip from 1 to 2.
                         if (click.Player1.layer == 7)
                         {
                             attack = attack + 1;
-                            raund = raund + 1; //ラウンドを増やす
 
                         }
 
@@ -182,6 +181,8 @@ public class TurnController : MonoBehaviour
         Instantiate(AttackColider, click.AttackC2, Quaternion.identity);
         Instantiate(AttackColider, click.AttackD1, Quaternion.identity);
         Instantiate(AttackColider, click.AttackD2, Quaternion.identity);
+        // The picks have landed; the next attack phase starts with no target chosen.
+        click.StartAttack();
 
         // Tiles tagged AttackTile are destroyed 0.1 seconds later rather than at once, which gives
         // the colliders a moment to register hits.

@@ -169,6 +169,9 @@ public class GameTests
         Run("3 3");
         Assert.Equal((At(1, 1), At(3, 3)), ((Vector3)Scenes.Click.AttackA1, (Vector3)Scenes.Click.AttackA2));
         Assert.Equal(2, Scenes.Controller.attack);
+        // Both targets land once; in the next round only that phase's picks land.
+        Run("4 4", "2 0", "2 4", "0 4", "0 4", "1 1", "3 3");
+        Assert.Equal((5, 5), (Piece(1).Hp, Piece(2).Hp));
     }
 
     [Fact]
