@@ -35,7 +35,7 @@ public class GameTests
     static int Rocks() => Engine.Live().Count(g => g.name == "Rock(Clone)");
 
     [Fact]
-    public void Job1_TitlePickSetsPlayersAndLoadsGame()
+    public void TitlePickSetsPlayersAndLoadsGame()
     {
         Assert.Contains("sound: OP", sounds.ToString());
         Run("3");
@@ -45,7 +45,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job2_SetUpShowsOnlyThePiecesInPlay()
+    public void SetUpShowsOnlyThePiecesInPlay()
     {
         Attack.lifePlayers[0] = 0;
         Run("2");
@@ -61,7 +61,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job3_MoveStepGivesEnergyAndPassesTurn()
+    public void MoveStepGivesEnergyAndPassesTurn()
     {
         Run("2", "2 1");
         Assert.Equal(At(2, 1), Scenes.Pieces[0].transform.position);
@@ -94,7 +94,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job4_EachLivingPlayerPicksThenMovesStartAgain()
+    public void EachLivingPlayerPicksThenMovesStartAgain()
     {
         Run("4", "2 1", "2 3", "0 1", "4 1");
         Assert.Equal((0, 1), (Scenes.Controller.turn, Scenes.Controller.attack));
@@ -108,7 +108,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job5_AttackLandsAndPlayer3OutIsSkipped_NoFourthPick()
+    public void AttackLandsAndPlayer3OutIsSkipped_NoFourthPick()
     {
         Run("3", "2 1", "2 3", "0 1");
         Piece(3).Hp = 2;
@@ -158,7 +158,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job6_ExtraAttackGivesASecondTarget()
+    public void ExtraAttackGivesASecondTarget()
     {
         Run("2", "2 1", "2 3");
         Scenes.Botton.MP1 = 4;
@@ -187,7 +187,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job7_RockCosts4AndLandsOnAFreeTile()
+    public void RockCosts4AndLandsOnAFreeTile()
     {
         Run("4", "2 1", "2 3", "0 1", "4 1");
         Scenes.Botton.MP1 = 3;
@@ -205,7 +205,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job8_NumbersAndIndicatorsFollowTheGame()
+    public void NumbersAndIndicatorsFollowTheGame()
     {
         var screen = Run("2", "2 1");
         Assert.Contains("phase: MOVE  next: 2P", screen);
@@ -217,7 +217,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job9_LastPlayerStandingWinsAndBackStartsFresh()
+    public void LastPlayerStandingWinsAndBackStartsFresh()
     {
         Run("2", "2 1", "2 3");
         Piece(1).Hp = 1;
@@ -233,7 +233,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job10_NeonIsOnForOneSecond()
+    public void NeonIsOnForOneSecond()
     {
         Run("2");
         var neon = Scenes.Plates[0].GetComponent<Animator>();
