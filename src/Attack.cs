@@ -38,7 +38,6 @@ public class Attack : MonoBehaviour
     /// </summary>
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        var click = GetComponent<TurnController>();
         if (collision.gameObject.tag == "AttackTile")
         {
             audioSource.PlayOneShot(attack);

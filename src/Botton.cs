@@ -42,8 +42,6 @@ public class Botton : MonoBehaviour
 
     public void OnClick()
     {
-
-        var turnController = GameObject.Find("TurnController");
         // Energy can only be spent during the attack phase, where attack holds the 1-based
         // attacking player.
         if (turncontroller.attack > 0)

@@ -210,7 +210,6 @@ public class Click : MonoBehaviour
     private void moveturnchenger()
     {
         var click = GetComponent<TurnController>();
-        var atk = GetComponent<Attack>();
 
         switch (click.turn)
         {
@@ -669,9 +668,7 @@ public class Click : MonoBehaviour
     /// </summary>
     private IEnumerator CantMove()
     {
-        float x = 1.93f;
-        float y = -1;
-        Instantiate(cantMove, new Vector3(x, y, -3), Quaternion.identity, transform);
+        Instantiate(cantMove, new Vector3(1.93f, -1, -3), Quaternion.identity, transform);
         yield return new WaitForSeconds(2);
     }
 

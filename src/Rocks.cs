@@ -22,7 +22,7 @@ public class Rocks : MonoBehaviour
     /// Holds the last position drawn for each rock slot. All three start at the origin, so a later
     /// slot also avoids the origin until the earlier slots have been drawn.
     /// </summary>
-    public Vector3[] rockstance = new Vector3[3] { new Vector3(00, 0, 0), new Vector3(00, 0, 0), new Vector3(00, 0, 0) };
+    public Vector3[] rockstance = new Vector3[3] { new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(0, 0, 0) };
     // Start is called before the first frame update
     void Start()
     {
@@ -45,8 +45,7 @@ public class Rocks : MonoBehaviour
 
         // attack says which player is acting, from 1 to 4. Any other value makes the click do
         // nothing.
-        var now = turncontroller.attack;//呼んだターン番号を格納
-        switch (now)
+        switch (turncontroller.attack)
         {
             case 1://今1P
                 switch (nowrock)

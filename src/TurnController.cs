@@ -53,7 +53,6 @@ public class TurnController : MonoBehaviour
     }
     void TurnCounter()
     {
-        Botton x = GetComponent<Botton>();
         Click click = GetComponent<Click>();
 
         // The case labels are the acting player number, so turn runs from 1 to MaxPlayer. Right
