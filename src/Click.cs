@@ -86,20 +86,20 @@ public class Click : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        var click = GetComponent<TurnController>();
+        var controller = GetComponent<TurnController>();
         // Skips defeated players 1 and 2 when their attack slot comes up, so the phase does not
         // stall waiting for a dead player's click.
-        if (Player1.layer == 7 && click.attack == 1)
+        if (Player1.layer == 7 && controller.attack == 1)
         {
             Turns.sprite = turn[0];
             Players.sprite = player[1];
-            click.attack++;
+            controller.attack++;
         }
-        if (Player2.layer == 7 && click.attack == 2)
+        if (Player2.layer == 7 && controller.attack == 2)
         {
             Turns.sprite = turn[0];
             Players.sprite = player[2];
-            click.attack++;
+            controller.attack++;
         }
 
         if (Input.GetMouseButtonDown(0))
@@ -114,11 +114,11 @@ public class Click : MonoBehaviour
 
                 clickedGameObject = hit2D.transform.gameObject;
 
-                if (turncontroller.turn == 0 && click.attack > 0)
+                if (turncontroller.turn == 0 && controller.attack > 0)
                 {
                     attackchenger();
                 }
-                else if (turncontroller.turn >= 1 && click.attack == 0)
+                else if (turncontroller.turn >= 1 && controller.attack == 0)
                 {
                     moveturnchenger();
                 }
@@ -209,9 +209,9 @@ public class Click : MonoBehaviour
     /// </summary>
     private void moveturnchenger()
     {
-        var click = GetComponent<TurnController>();
+        var controller = GetComponent<TurnController>();
 
-        switch (click.turn)
+        switch (controller.turn)
         {
             case 1:
                 PlayerPos = Player1.transform.position;
@@ -248,13 +248,13 @@ public class Click : MonoBehaviour
                             {
                                 if (Player3.layer == 7)
                                 {
-                                    click.turn += 2;
+                                    controller.turn += 2;
                                     Turns.sprite = turn[1];
                                     Players.sprite = player[3];
                                 }
                                 else
                                 {
-                                    click.turn++;
+                                    controller.turn++;
                                     Turns.sprite = turn[1];
                                     Players.sprite = player[2];
                                 }
@@ -312,14 +312,14 @@ public class Click : MonoBehaviour
                                     {
                                         Turns.sprite = turn[0];
                                         Players.sprite = player[0];
-                                        click.turn = 4;
+                                        controller.turn = 4;
                                         turnchekker = true;
                                     }
                                     else
                                     {
                                         Turns.sprite = turn[TurnController.MaxPlayer == 3 ? 0 : 1];
                                         Players.sprite = player[TurnController.MaxPlayer == 3 ? 0 : 3];
-                                        click.turn++;
+                                        controller.turn++;
                                         turnchekker = true;
                                     }
                                 }
@@ -392,14 +392,14 @@ public class Click : MonoBehaviour
                                     {
                                         Turns.sprite = turn[0];
                                         Players.sprite = player[1];
-                                        click.turn++;
+                                        controller.turn++;
                                         turnchekker = true;
                                     }
                                     else
                                     {
                                         Turns.sprite = turn[0];
                                         Players.sprite = player[0];
-                                        click.turn++;
+                                        controller.turn++;
                                         turnchekker = true;
                                     }
                                 }
@@ -453,13 +453,13 @@ public class Click : MonoBehaviour
                                 {
                                     Turns.sprite = turn[0];
                                     Players.sprite = player[2];
-                                    click.attack += 2;
+                                    controller.attack += 2;
                                 }
                                 else
                                 {
                                     Turns.sprite = turn[0];
                                     Players.sprite = player[1];
-                                    click.attack++;
+                                    controller.attack++;
                                 }
                             }
                             else
@@ -490,34 +490,34 @@ public class Click : MonoBehaviour
     /// </summary>
     private void attackchenger()
     {
-        var click = GetComponent<TurnController>();
-        switch (click.attack)
+        var controller = GetComponent<TurnController>();
+        switch (controller.attack)
         {
             case 1:
-                if (click.MaxAttackA > 1)
+                if (controller.MaxAttackA > 1)
                 {
                     AttackA1 = clickedGameObject.transform.position;
                     // The allowance is used up for each pick before the final one, so the next
                     // pick fills the second slot.
-                    click.MaxAttackA--;
+                    controller.MaxAttackA--;
                 }
                 else
                 {
                     Turns.sprite = turn[0];
                     Players.sprite = player[1];
                     AttackA2 = clickedGameObject.transform.position;
-                    click.attack++;
+                    controller.attack++;
                     if (Player2.layer == 7)
                     {
                         if (Player3.layer == 7)
                         {
-                            click.attack += 2;
+                            controller.attack += 2;
                             Turns.sprite = turn[0];
                             Players.sprite = player[3];
                         }
                         else
                         {
-                            click.attack++;
+                            controller.attack++;
                             Turns.sprite = turn[0];
                             Players.sprite = player[2];
                         }
@@ -525,10 +525,10 @@ public class Click : MonoBehaviour
                 }
                 break;
             case 2:
-                if (click.MaxAttackB > 1)
+                if (controller.MaxAttackB > 1)
                 {
                     AttackB1 = clickedGameObject.transform.position;
-                    click.MaxAttackB--;
+                    controller.MaxAttackB--;
                 }
                 else
                 {
@@ -539,29 +539,29 @@ public class Click : MonoBehaviour
                         Turns.sprite = turn[1];
                         Players.sprite = player[0];
                         AttackB2 = clickedGameObject.transform.position;
-                        click.attack = 0;
-                        click.turn = 1;
+                        controller.attack = 0;
+                        controller.turn = 1;
                     }
                     else
                     {
                         Turns.sprite = turn[0];
                         Players.sprite = player[2];
                         AttackB2 = clickedGameObject.transform.position;
-                        click.attack++;
+                        controller.attack++;
                         if (Player3.layer == 7)
                         {
                             if (Player4.layer == 7 || TurnController.MaxPlayer == 3)
                             {
                                 Turns.sprite = turn[1];
                                 Players.sprite = player[0];
-                                click.attack = 0;
-                                click.turn = 1;
+                                controller.attack = 0;
+                                controller.turn = 1;
                             }
                             else
                             {
                                 Turns.sprite = turn[0];
                                 Players.sprite = player[3];
-                                click.attack++;
+                                controller.attack++;
                             }
                         }
                     }
@@ -569,10 +569,10 @@ public class Click : MonoBehaviour
                 break;
 
             case 3:
-                if (click.MaxAttackC > 1)
+                if (controller.MaxAttackC > 1)
                 {
                     AttackC1 = clickedGameObject.transform.position;
-                    click.MaxAttackC--;
+                    controller.MaxAttackC--;
                 }
                 else
                 {
@@ -583,16 +583,16 @@ public class Click : MonoBehaviour
                             Turns.sprite = turn[1];
                             Players.sprite = player[1];
                             AttackC2 = clickedGameObject.transform.position;
-                            click.attack = 0;
-                            click.turn = 2;
+                            controller.attack = 0;
+                            controller.turn = 2;
                         }
                         else
                         {
                             Turns.sprite = turn[1];
                             Players.sprite = player[0];
                             AttackC2 = clickedGameObject.transform.position;
-                            click.attack = 0;
-                            click.turn = 1;
+                            controller.attack = 0;
+                            controller.turn = 1;
                         }
                     }
                     else
@@ -600,23 +600,23 @@ public class Click : MonoBehaviour
                         Turns.sprite = turn[0];
                         Players.sprite = player[3];
                         AttackC2 = clickedGameObject.transform.position;
-                        click.attack++;
+                        controller.attack++;
                         if (Player4.layer == 7)
                         {
                             if (Player1.layer == 7)
                             {
                                 Turns.sprite = turn[1];
                                 Players.sprite = player[1];
-                                click.attack = 0;
+                                controller.attack = 0;
                                 // With players 4 and 1 out, movement starts at player 2.
-                                click.turn = 2;
+                                controller.turn = 2;
                             }
                             else
                             {
                                 Turns.sprite = turn[1];
                                 Players.sprite = player[0];
-                                click.attack = 0;
-                                click.turn = 1;
+                                controller.attack = 0;
+                                controller.turn = 1;
                             }
                         }
                     }
@@ -624,38 +624,38 @@ public class Click : MonoBehaviour
                 break;
 
             case 4:
-                if (click.MaxAttackD > 1)
+                if (controller.MaxAttackD > 1)
                 {
                     AttackD1 = clickedGameObject.transform.position;
-                    click.MaxAttackD--;
+                    controller.MaxAttackD--;
                 }
                 else
                 {
                     Turns.sprite = turn[1];
                     Players.sprite = player[0];
                     AttackD2 = clickedGameObject.transform.position;
-                    click.attack++;
+                    controller.attack++;
                     if (Player1.layer == 7)
                     {
                         if (Player2.layer == 7)
                         {
-                            click.turn = 3;
-                            click.attack = 0;
+                            controller.turn = 3;
+                            controller.attack = 0;
                             Turns.sprite = turn[1];
                             Players.sprite = player[2];
                         }
                         else
                         {
-                            click.turn = 2;
-                            click.attack = 0;
+                            controller.turn = 2;
+                            controller.attack = 0;
                             Turns.sprite = turn[1];
                             Players.sprite = player[1];
                         }
                     }
                     else
                     {
-                        click.attack = 0;
-                        click.turn = 1;
+                        controller.attack = 0;
+                        controller.turn = 1;
                     }
                 }
                 break;
