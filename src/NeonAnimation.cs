@@ -8,7 +8,7 @@ using UnityEngine;
 public class NeonAnimation : MonoBehaviour
 {
     private Animator anim;
-    private int PL1Anim;
+    private int roll;
     // Start is called before the first frame update
     void Start()
     {
@@ -20,14 +20,14 @@ public class NeonAnimation : MonoBehaviour
     {
         // Random.Range with ints leaves out the upper bound, so each frame has a one in 10000
         // chance.
-        PL1Anim = Random.Range(0, 10000);
-        if (PL1Anim == 1)
+        roll = Random.Range(0, 10000);
+        if (roll == 1)
         {
-            StartCoroutine(PL1());
+            StartCoroutine(PL1Anim());
         }
     }
 
-    private IEnumerator PL1()
+    private IEnumerator PL1Anim()
     {
         anim.SetBool("NeonPL1", true);
         yield return new WaitForSeconds(1);

@@ -8,7 +8,7 @@ using UnityEngine;
 public class PL3 : MonoBehaviour
 {
     private Animator anim;
-    private int PL1Anim;
+    private int roll;
     // Start is called before the first frame update
     void Start()
     {
@@ -19,8 +19,8 @@ public class PL3 : MonoBehaviour
     void Update()
     {
         // The upper bound is excluded, so the chance of matching 1 is one in 10000 per frame.
-        PL1Anim = Random.Range(0, 10000);
-        if (PL1Anim == 1)
+        roll = Random.Range(0, 10000);
+        if (roll == 1)
         {
             StartCoroutine(PL3Anim());
         }

@@ -9,7 +9,7 @@ public class UII : MonoBehaviour
 {
     Animator anim;
 
-    int PL1Anim;
+    int roll;
 
     // Start is called before the first frame update
     void Start()
@@ -22,17 +22,17 @@ public class UII : MonoBehaviour
     {
         // This gives a 1 in 10000 chance per frame to play the neon animation, so how often it
         // plays depends on the frame rate.
-        PL1Anim = UnityEngine.Random.Range(0, 10000);
+        roll = UnityEngine.Random.Range(0, 10000);
 
-        if (PL1Anim == 1)
+        if (roll == 1)
         {
-            StartCoroutine(UI()); //コルーチンの始まり
+            StartCoroutine(UIAnim()); //コルーチンの始まり
         }
 
     }
 
 
-    private IEnumerator UI()
+    private IEnumerator UIAnim()
     {
         anim.SetBool("NeonUI", true);
         // NeonUI stays true for one second, then the bool goes back to false.
